@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Single on-screen pop-up; Awake registers it as the static instance so Show(int, string) can be
+/// called from anywhere.
+/// </summary>
+public class AchievementShow : MonoBehaviour {
+	
+	public GameObject icon;
+	public TextMesh text;
+	[System.NonSerializedAttribute]
+	private static AchievementShow _this;
+	
+	UnityScript.Lang.Array _queue = new UnityScript.Lang.Array();
+	float _time;
+	
+	public virtual void  Awake () {
+		_this = this;
+	}
+	
+	public virtual void  OnDestroy () {
+		_this = null;
+	}
+	
+	public virtual void  Show ( string text  ) {
+		switch(text){
+		case "#1":
+			text = !Localization.IsRussian() ? "You score was posted" : "Ваше сообщение отправлено";
+			break;
+		case "#2":
+			text = !Localization.IsRussian() ? "Can not post" :"Не возможно отправить";
+			break;
+		case "#3":
+			text = !Localization.IsRussian() ? "Already posted" : "Уже отправлено";
+			break;
+		}
+		Show(0, text);
+	}
+	
+	/// <summary>
+	/// Does nothing when no instance is alive. Icon and text are pushed as a pair, so readers must
+	/// pop two entries per message.
+	/// </summary>
+	public static void  Show ( int iconID, string text  ) {
+		if(!_this)
+			return;
+		_this._queue.Push(iconID);
+		// Spaces become underscores before queuing.
+		_this._queue.Push(text.Replace(" ", "_"));
+		
+		_this.gameObject.SetActiveRecursively(true);
+		_this.renderer.enabled = true;
+		var startPos = _this.transform.localPosition;
+		startPos.y = 0.12f;
+		_this.transform.localPosition = startPos;
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class FPS : MonoBehaviour {
+ 
+	public float updateInterval;
+			/// <summary>
+			/// These are static, so every FPS instance shares and advances the same counters.
+			/// </summary>
+			static	private float		accum; // FPS accumulated over the interval
+			static	private int 		frames; // Frames drawn over the interval
+			static	private float 		timeleft; // Left time for current interval
+			static	private float		gy;
+
+	public FPS() {
+		updateInterval = 0.5f;
+	}
+
+	public void OnGUI () {
+		GUI.Button(new Rect(10,10,80,20), "FPS: " + gy.ToString("##0.00"));
+	}
+
+	static FPS() {
+	}
+
+	public void Start () {
+		timeleft = updateInterval;
+	}
+
+	public void Update () {
+		timeleft -= Time.deltaTime;
+		// Sums the instant frame rate scaled by timeScale; the shown value is its mean over
+		// updateInterval.
+		accum += Time.timeScale/Time.deltaTime;
+		++frames;
+	
+		if( timeleft <= 0.0 )
+		{
+			gy = accum/frames;
+			timeleft = updateInterval;
+			accum = 0.0f;
+			frames = 0;
+		}
+	}
+}
