@@ -11,6 +11,7 @@ public class AchievementShow : MonoBehaviour {
 	[System.NonSerializedAttribute]
 	private static AchievementShow _this;
 	
+	public float showTime = 2;
 	UnityScript.Lang.Array _queue = new UnityScript.Lang.Array();
 	float _time;
 	
@@ -20,6 +21,27 @@ public class AchievementShow : MonoBehaviour {
 	
 	public virtual void  OnDestroy () {
 		_this = null;
+	}
+	
+	/// <summary>
+	/// Shows the queued messages one at a time, each for showTime, and hides when none is left.
+	/// </summary>
+	public virtual void  Update () {
+		if (_time > 0) {
+			_time -= Time.deltaTime;
+			if (_time > 0)
+				return;
+		}
+		if (_queue.length >= 2) {
+			// The icon's entry comes first; the pop-up has one icon.
+			_queue.RemoveAt(0);
+			text.text = (string)_queue[0];
+			_queue.RemoveAt(0);
+			_time = showTime;
+		} else {
+			renderer.enabled = false;
+			gameObject.SetActiveRecursively(false);
+		}
 	}
 	
 	public virtual void  Show ( string text  ) {

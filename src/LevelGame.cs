@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// The level's behaviour in the scene: its prefabs per bomb type, its hint points and its number.
+/// Awake resets the zone counts before any zone starts; Start starts the level's tutorial.
+/// </summary>
+public class LevelGame : MonoBehaviour {
+	
+	public int levelNumber;
+	// By BOMB_TYPE.
+	public BombClass[] bombPrefabs;
+	public GameObject[] bombFxPrefabs;
+	public BombPositionClass[] bombPositionPrefabs;
+	public TriangleClass trianglePrefab;
+	public Vector3[] hintPoints;
+	[System.NonSerializedAttribute]
+	public bool isEnded = false;
+	[System.NonSerializedAttribute]
+	public bool isFailed = false;
+	
+	[System.NonSerializedAttribute]
+	private static LevelGame _this;
+	[System.NonSerializedAttribute]
+	private static bool _isAeroBomb = false;
+	
+	public virtual void Awake () {
+		_this = this;
+		_isAeroBomb = false;
+		ZoneClass.Reset();
+	}
+	
+	public virtual void OnDestroy () {
+		if (_this == this)
+			_this = null;
+	}
+	
+	public virtual void Start () {
+		Tutorial.Reset(levelNumber);
+	}
+	
+	public static BombClass GetBombPrefabs (BOMB_TYPE type) {
+		return Instantiate(_this.bombPrefabs[(int)type]) as BombClass;
+	}
+	
+	public static GameObject GetBombFxPrefabs (BOMB_TYPE type) {
+		return Instantiate(_this.bombFxPrefabs[(int)type]) as GameObject;
+	}
+	
+	public static BombPositionClass GetBombPositionPrefabs (BOMB_TYPE type) {
+		return Instantiate(_this.bombPositionPrefabs[(int)type]) as BombPositionClass;
+	}
+	
+	public static int GetLevelNumber () {
+		return _this.levelNumber;
+	}
+	
+	public static Vector3 GetHintPoint (int index) {
+		return _this.hintPoints[index];
+	}
+	
+	public static bool IsAeroBomb () {
+		return _isAeroBomb;
+	}
+	
+	/// <summary>
+	/// Starts a run with the super bomb; the purchase's answer says whether it is one.
+	/// </summary>
+	public virtual void StartAeroBomb (DM3D_ITEM item) {
+		PlayerProgressDemolition.UseAerobomb(item, AeroBombCallback);
+	}
+	
+	private void AeroBombCallback (bool result) {
+		_isAeroBomb = result;
+	}
+	
+	public virtual void EndLevel (bool failed) {
+		BombClass.StopExplosion();
+		isEnded = true;
+		isFailed = failed;
+	}
+}
