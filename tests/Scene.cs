@@ -35,4 +35,86 @@ public abstract class GameTest
 	{
 		return Make<PlayerProgressDemolition>("progress");
 	}
+
+	protected static T Prefab<T> (string name) where T : Component
+	{
+		return new GameObject(name) { isPrefab = true }.AddComponent<T>();
+	}
+
+	protected static AudioClip[] Clips (string name, int count)
+	{
+		var clips = new AudioClip[count];
+		for (int i = 0; i < count; i++) clips[i] = new AudioClip { name = name + i, length = 1 };
+		return clips;
+	}
+
+	/// <summary>The music object with its sound prefab, as the scenes hold it.</summary>
+	protected static SoundMusic Music ()
+	{
+		Sound sound = Prefab<Sound>("sound");
+		sound.gameObject.AddComponent<AudioSource>();
+		sound.explosionClip = Clips("explosion", 4);
+		sound.setBombClip = Clips("setBomb", 4);
+		sound.menuClip = Clips("menu", 4);
+		sound.noiseClip = Clips("noise", 2);
+		var music = Make<SoundMusic>("music");
+		music.soundPrefab = sound;
+		music.locationMusic = Clips("music", 7);
+		music.locationWithoutMusic = Clips("ambient", 7);
+		music._audio = new[] { music.gameObject.AddComponent<AudioSource>(), Make<AudioSource>("ambient") };
+		return music;
+	}
+
+	/// <summary>A level with its prefabs, hint points, the music and the main camera.</summary>
+	protected static LevelGame Level (int number)
+	{
+		Music();
+		var camera = Make<Camera>("main camera");
+		camera.gameObject.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 1, -5);
+		camera.gameObject.AddComponent<CameraClass>();
+		var level = Make<LevelGame>("level");
+		level.levelNumber = number;
+		level.bombPrefabs = new BombClass[5];
+		level.bombFxPrefabs = new GameObject[5];
+		level.bombPositionPrefabs = new BombPositionClass[5];
+		for (int t = 1; t < 5; t++)
+		{
+			level.bombPrefabs[t] = Prefab<BombClass>("bomb");
+			level.bombPrefabs[t].type = (BOMB_TYPE)t;
+			level.bombFxPrefabs[t] = Prefab<ParticleEmitter>("fx").gameObject;
+			level.bombPositionPrefabs[t] = Prefab<BombPositionClass>("marker");
+		}
+		level.trianglePrefab = Prefab<TriangleClass>("triangle");
+		level.hintPoints = new Vector3[8];
+		for (int i = 0; i < 8; i++) level.hintPoints[i] = new Vector3(i, 1, 0);
+		return level;
+	}
+
+	/// <summary>A beam along y, two long, with a bolt head at each end; it lists itself at the next frame.</summary>
+	protected static BeamClass Beam (BEAM_TYPE type, Vector3 position)
+	{
+		var beam = Make<BeamClass>(type + " beam");
+		beam.type = type;
+		beam.transform.position = position;
+		beam.gameObject.AddComponent<Rigidbody>().mass = 2;
+		beam.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 2, 0.1f);
+		for (int end = -1; end <= 1; end += 2)
+		{
+			var bolt = Make<Rigidbody>("bolt");
+			bolt.transform.parent = beam.transform;
+			bolt.transform.localPosition = new Vector3(0, 0.9f * end, 0);
+		}
+		return beam;
+	}
+
+	/// <summary>A loose piece (a triangle) with a small box; it lists itself at the next frame.</summary>
+	protected static Rigidbody Body (Vector3 position, float mass)
+	{
+		var body = Make<TriangleClass>("body");
+		body.rigidbody.mass = mass;
+		body.transform.position = position;
+		(body.collider as BoxCollider).size = new Vector3(0.2f, 0.2f, 0.2f);
+		return body.rigidbody;
+	}
 }
