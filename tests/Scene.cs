@@ -15,6 +15,7 @@ public abstract class GameTest
 		TriangleClass.allTriangles.Clear();
 		BombPositionClass.allBombPositions.Clear();
 		OpenFeintFacade.initialized = false;
+		OpenFeintFacade.dashboardOpened = 0;
 		OpenFeintFacade.scores.Clear();
 		OpenFeintFacade.achievements.Clear();
 		AM_Purchase.canPurchase = false;
@@ -24,6 +25,8 @@ public abstract class GameTest
 		Input.touches = new Touch[0];
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Random.seed = 1;
+		PlayerProgressDemolition.SetPlayerName(null);
+		PlayerPrefs.DeleteAll();
 	}
 
 	protected static T Make<T> (string name) where T : Component
@@ -116,5 +119,40 @@ public abstract class GameTest
 		body.transform.position = position;
 		(body.collider as BoxCollider).size = new Vector3(0.2f, 0.2f, 0.2f);
 		return body.rigidbody;
+	}
+
+	/// <summary>The achievement pop-up: its text and icon are children.</summary>
+	protected static AchievementShow PopUp ()
+	{
+		var popUp = Make<AchievementShow>("popup");
+		popUp.gameObject.AddComponent<Renderer>();
+		popUp.text = Make<TextMesh>("text");
+		popUp.text.transform.parent = popUp.transform;
+		popUp.icon = new GameObject("icon");
+		popUp.icon.transform.parent = popUp.transform;
+		return popUp;
+	}
+
+	/// <summary>The main menu on its camera, with the six cups and one button.</summary>
+	protected static MainMenu Menu ()
+	{
+		var camera = Make<Camera>("menu camera");
+		camera.gameObject.layer = 8;
+		MainMenu menu = camera.gameObject.AddComponent<MainMenu>();
+		menu.playerName = Make<TextMesh>("name");
+		menu.playerName.transform.parent = menu.transform;
+		menu.cups = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			menu.cups[i] = new GameObject("cup" + i);
+			menu.cups[i].transform.parent = menu.transform;
+		}
+		var button = Make<BoxCollider>("play");
+		button.size = new Vector3(2.5f, 1, 0.1f);
+		button.transform.parent = menu.transform;
+		button.transform.localPosition = new Vector3(0, 0, 5);
+		button.gameObject.AddComponent<Animation>();
+		menu.buttons = new[] { button.gameObject };
+		return menu;
 	}
 }
