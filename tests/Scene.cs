@@ -9,6 +9,12 @@ public abstract class GameTest
 {
 	protected GameTest ()
 	{
+		Fresh();
+	}
+
+	/// <summary>A fresh start of the program: no scene, no prefs, no plug-in state.</summary>
+	protected static void Fresh ()
+	{
 		Engine.Reset();
 		BombClass.RemoveAllBombs();
 		BeamClass.allBeams.Clear();
@@ -32,6 +38,16 @@ public abstract class GameTest
 	protected static T Make<T> (string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();
+	}
+
+	/// <summary>A component whose fields are set before its Awake, as a loaded scene gives them.</summary>
+	protected static T Make<T> (string name, System.Action<T> setup) where T : Component
+	{
+		var go = new GameObject(name) { active = false };
+		T component = go.AddComponent<T>();
+		setup(component);
+		go.active = true;
+		return component;
 	}
 
 	protected static PlayerProgressDemolition Progress ()
