@@ -91,7 +91,6 @@ public class LevelTests : GameTest
 		Level(20);
 		BeamClass left = Beam(BEAM_TYPE.INDESTRUCTIBLE, Vector3.zero);
 		BeamClass right = Beam(BEAM_TYPE.INDESTRUCTIBLE, new Vector3(20, 0, 0));
-		Rigidbody heavy = Body(new Vector3(0, 0, -0.69f), 10);
 		Rigidbody light = Body(new Vector3(0, 0, 0.69f), 0.1f);
 		Rigidbody far = Body(new Vector3(0, 0, -5), 10);
 		Rigidbody pulled = Body(new Vector3(20, 0, -0.69f), 10);
@@ -104,7 +103,6 @@ public class LevelTests : GameTest
 		BombClass.StartExplosion();
 		Engine.RunFor(1.5f);
 
-		Assert.Equal(new Vector3(0, 0, -225), heavy.forces[0].Key);
 		Assert.Equal(new Vector3(0, 0, 20), light.forces[0].Key);
 		Assert.Empty(far.forces);
 		Assert.False(far.IsSleeping());

@@ -61,6 +61,15 @@ public class TutorialTests : GameTest
 		Assert.Equal(target + new Vector3(0, 0, 2.5f), Camera.main.transform.position);
 		Engine.Frame();
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0), tutorial.finger[0].transform.position);
+		Assert.Same(tutorial.fingerTextures[0], tutorial.finger[0].texture);
+		Engine.RunFor(1.3f);
+		Assert.Same(tutorial.fingerTextures[1], tutorial.finger[0].texture);
+		Tutorial.HideUnhide(false);
+		Assert.Equal(-1, Shown(hints));
+		Assert.False(tutorial.finger[0].gameObject.active);
+		Tutorial.HideUnhide(true);
+		Assert.Equal(1, Shown(hints));
+		Assert.True(tutorial.finger[0].gameObject.active);
 		Assert.False(Tutorial.CanSelectBeam(1));
 		Assert.True(Tutorial.CanSelectBeam(0));
 

@@ -43,11 +43,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-		public bool isTrigger;
-	}
+	public class Collider : Component {}
 
 	public class BoxCollider : Collider
 	{

@@ -40,8 +40,6 @@ namespace UnityEngine
 		public override int GetHashCode () { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override string ToString () { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
 	}
 
@@ -82,35 +80,6 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Euler (float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
-
-		public static Quaternion LookRotation (Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
-		public static Quaternion LookRotation (Vector3 forward, Vector3 upwards)
-		{
-			Vector3 f = forward.normalized;
-			Vector3 r = Vector3.Cross(upwards, f).normalized;
-			if (r.magnitude < 0.5f) r = Vector3.Cross(Vector3.forward, f).normalized;
-			Vector3 u = Vector3.Cross(f, r);
-			// Columns r, u, f of the rotation matrix, to a quaternion.
-			float trace = r.x + u.y + f.z;
-			if (trace > 0)
-			{
-				float s = Mathf.Sqrt(trace + 1) * 2;
-				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
-			}
-			if (r.x > u.y && r.x > f.z)
-			{
-				float s = Mathf.Sqrt(1 + r.x - u.y - f.z) * 2;
-				return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-			}
-			if (u.y > f.z)
-			{
-				float s = Mathf.Sqrt(1 + u.y - r.x - f.z) * 2;
-				return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-			}
-			float s2 = Mathf.Sqrt(1 + f.z - r.x - u.y) * 2;
-			return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, 0.25f * s2, (r.y - u.x) / s2);
-		}
 
 		/// <summary>Degrees in [0, 360), read back in the engine's order (z, then x, then y).</summary>
 		public Vector3 eulerAngles

@@ -309,8 +309,6 @@ namespace UnityEngine
 			set { localRotation = parent ? Quaternion.Inverse(parent.rotation) * value : value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Vector3 lossyScale
 		{
 			get { return parent ? Vector3.Scale(parent.lossyScale, localScale) : localScale; }
@@ -318,8 +316,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -330,8 +326,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 		}
-
-		public void LookAt (Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 
 		public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
 	}
@@ -399,8 +393,6 @@ namespace UnityEngine
 					b.routines.RemoveAll(co => co.done);
 				}
 		}
-
-		public static void Frames (int count) { for (int i = 0; i < count; i++) Frame(); }
 
 		/// <summary>Runs frames for that many seconds of game time.</summary>
 		public static void RunFor (float seconds)
