@@ -14,8 +14,6 @@ public class LevelGame : MonoBehaviour {
 	public TriangleClass trianglePrefab;
 	public Vector3[] hintPoints;
 	[System.NonSerializedAttribute]
-	public bool isEnded = false;
-	[System.NonSerializedAttribute]
 	public bool isFailed = false;
 	
 	[System.NonSerializedAttribute]
@@ -75,7 +73,6 @@ public class LevelGame : MonoBehaviour {
 	
 	public virtual void EndLevel (bool failed) {
 		BombClass.StopExplosion();
-		isEnded = true;
 		isFailed = failed;
 	}
 }

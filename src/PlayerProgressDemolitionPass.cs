@@ -23,7 +23,7 @@ public partial class PlayerProgressDemolition {
 	/// </summary>
 	private static int CountLevels (int location, char above) {
 		string stars = PlayerProgress.GetBlobValue(1, 0);
-		int first = (location < LOCATION_COUNT-1) ? location*20 : (LOCATION_COUNT-1)*20;
+		int first = location*20;
 		int result = 0;
 		for (int level = first; level < first+GetLevelCount(location); level++) {
 			int place = LevelNumberToLeaderboardNumber(level);

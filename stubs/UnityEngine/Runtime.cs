@@ -97,9 +97,7 @@ namespace UnityEngine
 
 	public static class iPhoneUtils
 	{
-		/// <summary>Stand-in record: how often the device vibrated.</summary>
-		public static int vibrations;
-		public static void Vibrate () { vibrations++; }
+		public static void Vibrate () {}
 	}
 
 	public static class iPhoneKeyboard
