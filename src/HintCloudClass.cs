@@ -1,9 +1,11 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// A tutorial hint cloud. A level's cloud i is listed at place i of allHintClouds and takes its
-/// text from the tutorial; an interface cloud is listed in allInterfaceHintClouds and is set up by
-/// the tutorial, at the landscape or portrait position the scene gives it.
+/// text from the tutorial one frame after it starts, when the tutorial has picked its language; an
+/// interface cloud is listed in allInterfaceHintClouds and is set up by the tutorial, at the
+/// landscape or portrait position the scene gives it.
 /// </summary>
 public class HintCloudClass : MonoBehaviour {
 	
@@ -38,8 +40,9 @@ public class HintCloudClass : MonoBehaviour {
 			}
 	}
 	
-	public virtual void Start () {
-		if (isInterface) return;
+	public virtual IEnumerator Start () {
+		if (isInterface) yield break;
+		yield return null;
 		string hint = Tutorial.GetHintText(LevelGame.GetLevelNumber(), index);
 		if (hint != null)
 			Setup(hint);
@@ -47,6 +50,8 @@ public class HintCloudClass : MonoBehaviour {
 	
 	public virtual void Setup (string value) {
 		text.text = value;
+		if (isInterface)
+			transform.position = RotateScreen4.isHorisontal ? landscapePosition : portraitPosition;
 	}
 	
 	/// <summary>

@@ -1,8 +1,10 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// The level's behaviour in the scene: its prefabs per bomb type, its hint points and its number.
-/// Awake resets the zone counts before any zone starts; Start starts the level's tutorial.
+/// Awake empties the last level's lists and resets the zone counts before any zone starts; the
+/// level's tutorial starts one frame later, when every object of the level has started.
 /// </summary>
 public class LevelGame : MonoBehaviour {
 	
@@ -25,6 +27,10 @@ public class LevelGame : MonoBehaviour {
 		_this = this;
 		_isAeroBomb = false;
 		ZoneClass.Reset();
+		BombClass.RemoveAllBombs();
+		BombPositionClass.RemoveAll();
+		BeamClass.allBeams.Clear();
+		TriangleClass.allTriangles.Clear();
 	}
 	
 	public virtual void OnDestroy () {
@@ -32,7 +38,8 @@ public class LevelGame : MonoBehaviour {
 			_this = null;
 	}
 	
-	public virtual void Start () {
+	public virtual IEnumerator Start () {
+		yield return null;
 		Tutorial.Reset(levelNumber);
 	}
 	
@@ -61,9 +68,15 @@ public class LevelGame : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Starts a run with the super bomb; the purchase's answer says whether it is one.
+	/// Starts a run with the super bomb: one from the stock while there are any, else the purchase's
+	/// answer says whether it is one.
 	/// </summary>
 	public virtual void StartAeroBomb (DM3D_ITEM item) {
+		if (PlayerProgressDemolition.GetAerobombCount() > 0) {
+			PlayerProgressDemolition.UseAerobomb();
+			_isAeroBomb = true;
+			return;
+		}
 		PlayerProgressDemolition.UseAerobomb(item, AeroBombCallback);
 	}
 	

@@ -55,7 +55,7 @@ public class MainMenu : Base3dMenu {
 	public static void SetPlayerName (string name) {
 		PlayerProgressDemolition.SetPlayerName(name);
 		if (_this)
-			_this.playerName.text = name;
+			_this.playerName.text = PlayerProgressDemolition.GetPlayerName();
 	}
 	
 	public static void SetCups () {

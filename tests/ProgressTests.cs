@@ -185,6 +185,8 @@ public class ProgressJobTests : GameTest
 		progress.SendMessage("UserLogin", "Ivan");
 		Assert.Equal("Ivan", PlayerPrefs.GetString("am_d3d_player_name"));
 		Assert.Equal("Ivan", menu.playerName.text);
+		progress.SendMessage("UserLogin", null);
+		Assert.Equal("Anonymous", menu.playerName.text);
 		Assert.True(PlayerProgress.IsUnlockAchievement(13));
 		MainMenu.showCup = true;
 		progress.SendMessage("ProgressLoaded", null);
@@ -239,11 +241,20 @@ public class ProgressJobTests : GameTest
 		Assert.True(LevelGame.IsAeroBomb());
 		Assert.True(PlayerProgress.IsUnlockAchievement(34));
 		Assert.Equal(9, PlayerProgressDemolition.GetAerobombCount());
-		PlayerProgressDemolition.UseAerobomb();
+
+		// The bought ones are used before billing is asked again, down to none.
+		level.StartAeroBomb(DM3D_ITEM.AEROBOMB_PACK5);
 		number.SetNumber();
 		Rect cell = new Rect(0, 0.703125f, 0.3515625f, 0.2421875f);
 		Vector2[] uv = number.GetComponent<MeshFilter>().mesh.uv;
 		Assert.Equal(new[] { new Vector2(cell.xMin, cell.yMax), new Vector2(cell.xMin, cell.yMin), new Vector2(cell.xMax, cell.yMax), new Vector2(cell.xMax, cell.yMin) }, uv);
+		for (int use = 0; use < 8; use++) level.StartAeroBomb(DM3D_ITEM.AEROBOMB_PACK5);
+		Assert.True(LevelGame.IsAeroBomb());
+		Assert.Equal(0, PlayerProgressDemolition.GetAerobombCount());
+		DM3D_Purchase.answerPaid = false;
+		level.StartAeroBomb(DM3D_ITEM.AEROBOMB_PACK5);
+		Assert.False(LevelGame.IsAeroBomb());
+		Assert.Equal(0, PlayerProgressDemolition.GetAerobombCount());
 	}
 
 	[Fact]

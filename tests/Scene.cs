@@ -16,10 +16,6 @@ public abstract class GameTest
 	protected static void Fresh ()
 	{
 		Engine.Reset();
-		BombClass.RemoveAllBombs();
-		BeamClass.allBeams.Clear();
-		TriangleClass.allTriangles.Clear();
-		BombPositionClass.allBombPositions.Clear();
 		OpenFeintFacade.initialized = false;
 		OpenFeintFacade.dashboardOpened = 0;
 		OpenFeintFacade.scores.Clear();
@@ -84,14 +80,10 @@ public abstract class GameTest
 		return music;
 	}
 
-	/// <summary>A level with its prefabs, hint points, the music and the main camera.</summary>
+	/// <summary>A level with its prefabs, hint points, the music and the main camera, made after the level.</summary>
 	protected static LevelGame Level (int number)
 	{
 		Music();
-		var camera = Make<Camera>("main camera");
-		camera.gameObject.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 1, -5);
-		camera.gameObject.AddComponent<CameraClass>();
 		var level = Make<LevelGame>("level");
 		level.levelNumber = number;
 		level.bombPrefabs = new BombClass[5];
@@ -107,6 +99,10 @@ public abstract class GameTest
 		level.trianglePrefab = Prefab<TriangleClass>("triangle");
 		level.hintPoints = new Vector3[8];
 		for (int i = 0; i < 8; i++) level.hintPoints[i] = new Vector3(i, 1, 0);
+		var camera = Make<Camera>("main camera");
+		camera.gameObject.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 1, -5);
+		camera.gameObject.AddComponent<CameraClass>();
 		return level;
 	}
 

@@ -13,7 +13,8 @@ public class TutorialTests : GameTest
 		return Make<GUITexture>(name, g => g.pixelInset = new Rect(-10, -20, 40, 60));
 	}
 
-	/// <summary>A tutorial level: five beams, three markers, hint clouds, both cameras; one frame run.</summary>
+	/// <summary>A tutorial level: five beams, three markers, hint clouds, both cameras; two frames run, the
+	/// level's tutorial starting in the second.</summary>
 	void Start (int level)
 	{
 		Level(level);
@@ -36,6 +37,7 @@ public class TutorialTests : GameTest
 			h.landscapePosition = new Vector3(0.1f * i - 0.8f, 0.5f, 5);
 			h.portraitPosition = new Vector3(0.5f, 0.1f * i - 0.8f, 5);
 		})).ToArray();
+		Engine.Frame();
 		Engine.Frame();
 	}
 
@@ -108,7 +110,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void StepsRefuseTheWrongBombTypeOrderAndHelpPage ()
+	public void StepsRefuseTheWrongBombTypeOrderAndHelpPageLevelAfterLevel ()
 	{
 		Start(2);
 		Tutorial.WaitForClick();
@@ -122,13 +124,23 @@ public class TutorialTests : GameTest
 		Assert.True(Tutorial.CanSetChangeBomb(BOMB_TYPE.DOUBLE));
 		Assert.Equal(9, Shown(interfaceHints));
 		Assert.True(tutorial.finger[0].pixelInset.width < 0);
+		beams[0].bombType = BOMB_TYPE.DOUBLE;
+		BombClass.CreateBomb(beams[0]);
+		TriangleClass.Create(new TriangleParameter { width = 1 }, null);
+		Engine.Frame();
 
-		Fresh();
+		// The next level loads: its lists start empty, and its first MoveTo is not undone by the
+		// camera's own Start.
+		Engine.Reset();
 		Start(3);
+		Assert.Equal(0, BombClass.allBombs.length);
+		Assert.Equal(3, BombPositionClass.allBombPositions.length);
+		TriangleClass.FreezeAll();
+		Assert.Equal(LevelGame.GetHintPoint(2) - Quaternion.Euler(0, 135, 0) * Vector3.forward * 4, Camera.main.transform.position);
 		beams[0].bombRotation = 2;
 		beams[1].bombRotation = 3;
 		Tutorial.WaitForClick();
-		Tutorial.CanSelectBeam(0);
+		Assert.True(Tutorial.CanSelectBeam(beams[0].index));
 		Assert.Equal(9, Shown(interfaceHints));
 		Tutorial.CanCloseBox(true);
 		Tutorial.CanSelectBeam(1);
@@ -140,8 +152,18 @@ public class TutorialTests : GameTest
 		Assert.True(tutorial.finger[0].pixelInset.height < 0);
 		Assert.True(Tutorial.CanSetOrder(1));
 
+		// With the level made before the tutorial, its first hint is in the tutorial's language;
+		// turning the device moves it to its portrait place and back.
 		Fresh();
 		Start(7);
+		Assert.Equal("Tap_here\nfor_hints", interfaceHints[4].text.text);
+		Make<RotateScreen4>("rotate");
+		Input.deviceOrientation = DeviceOrientation.Portrait;
+		Engine.Frame();
+		Assert.Equal(interfaceHints[4].portraitPosition, interfaceHints[4].transform.position);
+		Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
+		Engine.Frame();
+		Assert.Equal(interfaceHints[4].landscapePosition, interfaceHints[4].transform.position);
 		Tutorial.CanHelp(5);
 		Tutorial.WaitForClick();
 		Assert.False(Tutorial.CanHelp(1));

@@ -352,10 +352,13 @@ namespace UnityEngine
 	{
 		internal IEnumerator routine;
 		internal float resumeAt;
+		internal int steppedFrame;
 		internal bool done;
 
 		internal void Step ()
 		{
+			// A coroutine goes on at a later frame than the one it yielded in, as the engine's do.
+			steppedFrame = Engine.frameCount;
 			if (!routine.MoveNext()) { done = true; return; }
 			resumeAt = routine.Current is WaitForSeconds w ? Time.time + w.seconds : Time.time;
 		}
@@ -367,11 +370,13 @@ namespace UnityEngine
 		internal static readonly object NoArg = new object();
 		/// <summary>Seconds of one frame, before Time.timeScale.</summary>
 		public static float frameTime = 0.02f;
+		internal static int frameCount;
 
 		/// <summary>Runs one frame: Start once before a behaviour's first update, FixedUpdate, Update,
 		/// the coroutines, LateUpdate; Time advances first.</summary>
 		public static void Frame ()
 		{
+			frameCount++;
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.fixedTime += Time.deltaTime;
@@ -389,7 +394,7 @@ namespace UnityEngine
 					if (!Runs(b) || !b.started) continue;
 					if (message != null) { Call(b, message, NoArg); continue; }
 					foreach (Coroutine co in b.routines.ToArray())
-						if (!co.done && Time.time >= co.resumeAt && Runs(b)) co.Step();
+						if (!co.done && co.steppedFrame < frameCount && Time.time >= co.resumeAt && Runs(b)) co.Step();
 					b.routines.RemoveAll(co => co.done);
 				}
 		}
