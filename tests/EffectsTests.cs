@@ -144,7 +144,6 @@ public class EffectTests : GameTest
 		Assert.True(fake.animation.IsPlaying("boom") && fake.fx.enabled && !fake.toDestroy[0]);
 		Assert.Equal("Нажмите_дважды\nдля_продолжения...", prompt.GetComponent<TextMesh>().text);
 		Assert.Equal(Mathf.Abs(Mathf.Cos(2.5f)), prompt.renderer.material.color.a, 3);
-		fps.OnGUI();
 		Assert.Equal("FPS: 50.00", GUI.lastButtonText);
 		Assert.Equal(new Vector3(0, -1, 0), ring.transform.localPosition);
 		Assert.Equal(1.5f, ring.transform.localScale.x, 4);
@@ -154,8 +153,15 @@ public class EffectTests : GameTest
 		Assert.True(still.transform.GetChild(0).rigidbody.IsSleeping());
 		Assert.Equal(new Vector3(1, 0.01f, 2), ground.transform.position);
 
+		// Shown again, the loading text starts over.
+		loading.gameObject.active = false;
+		loading.gameObject.active = true;
+		Engine.Frame();
+		Assert.Equal("Loading ", loading.guiText.text);
+
 		Input.touches = new[] { new Touch { position = new Vector2(100, 200) } };
-		Make<TestTouches>("touches").OnGUI();
+		Make<TestTouches>("touches");
+		Engine.Frame();
 		Assert.Equal(new Rect(93, 432, 16, 16), GUI.lastTextureRect);
 	}
 

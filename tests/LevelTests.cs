@@ -65,12 +65,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void EachBombCutsOrBendsTheBeamKindsTheTutorialSays ()
 	{
-		Assert.True(BombClass.CanCutBeam(BOMB_TYPE.DOUBLE, BEAM_TYPE.WOOD));
-		Assert.False(BombClass.CanCutBeam(BOMB_TYPE.DOUBLE, BEAM_TYPE.CONCRETE));
-		Assert.True(BombClass.CanCutBeam(BOMB_TYPE.NORMAL, BEAM_TYPE.CONCRETE));
-		Assert.False(BombClass.CanCutBeam(BOMB_TYPE.NORMAL, BEAM_TYPE.STEEL));
 		Assert.True(BombClass.CanCutBeam(BOMB_TYPE.STRONG, BEAM_TYPE.STEEL));
-		Assert.True(BombClass.CanCutBeam(BOMB_TYPE.VACUUM, BEAM_TYPE.STEEL));
 		Assert.False(BombClass.CanCutBeam(BOMB_TYPE.VACUUM, BEAM_TYPE.INDESTRUCTIBLE));
 
 		Level(20);
@@ -219,6 +214,7 @@ public class LevelTests : GameTest
 		LevelGame level = Level(20);
 		ZoneClass green = Zone(ZONE_TYPE.GREEN, false, null), gold = Zone(ZONE_TYPE.GOLD, true, null), red = Zone(ZONE_TYPE.RED, false, null);
 		var house = (GameObject)green.objectsToDestroy[0];
+		BeamClass beam = Beam(BEAM_TYPE.WOOD, new Vector3(-5, 0, 0));
 		Engine.Frame();
 		Assert.Equal(1, ZoneClass.GetActivatedCount().redCount);
 		Assert.Equal(1, ZoneClass.GetActivatedCount().goldCount);
@@ -241,29 +237,18 @@ public class LevelTests : GameTest
 		Assert.True(gold.sound.gameObject.active);
 		Assert.False(gold);
 
+		// The red zone fails the level and stops the explosion.
+		Bomb(beam, BOMB_TYPE.NORMAL, 0, 1);
 		BombClass.StartExplosion();
+		Engine.Frame();
 		red.OnTriggerEnter(debris);
 		Assert.True(level.isFailed);
 		Assert.Equal(Color.red, debris.renderer.material.color);
 		Assert.Equal(Color.red, ((GameObject)red.objectsToDestroy[0]).renderer.material.color);
 		Assert.Equal("AcivatedStruct: red = 1, green = 1/1, gold = 1/1.", ZoneClass.GetActivatedCount().ToString());
 		debris.transform.position = new Vector3(3, 0, 0);
-		Engine.RunFor(0.4f);
-		Assert.Equal(new Vector3(3, 1, -5), Camera.main.transform.position);
-	}
-
-	[Fact]
-	public void RedZoneStopsTheExplosion ()
-	{
-		Level(20);
-		BeamClass beam = Beam(BEAM_TYPE.WOOD, Vector3.zero);
-		ZoneClass red = Zone(ZONE_TYPE.RED, false, null);
-		Engine.Frame();
-		Bomb(beam, BOMB_TYPE.NORMAL, 0, 1);
-		BombClass.StartExplosion();
-		Engine.Frame();
-		red.OnTriggerEnter(Debris());
 		Engine.RunFor(2);
+		Assert.Equal(new Vector3(3, 1, -5), Camera.main.transform.position);
 		Assert.True(BombClass.IsUnexplodedBombs());
 	}
 

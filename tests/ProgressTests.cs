@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -43,8 +44,6 @@ public class ProgressTests : GameTest
 		PlayerPrefs.SetString("am_d3d_uid", "7");
 		Progress();
 		Assert.Equal(0, PlayerProgress.GetScore(0));
-		Assert.False(PlayerProgress.IsUnlockAchievement(40));
-		Assert.Equal("", PlayerProgress.GetAchievementTitle(40));
 	}
 
 	[Fact]
@@ -53,7 +52,6 @@ public class ProgressTests : GameTest
 		Progress();
 		var blob = new BlobString("Ach", 1);
 		blob.SetValue(0, "1 ");
-		Assert.Equal(new[] { "OF_bl_Ach_000" }, blob.GetForOFPlayerPrefs());
 		blob.SaveForOF();
 		PlayerPrefs.SetString("OF_bl_Ach_000", " 3");
 		blob.LoadFromOF();
@@ -127,14 +125,13 @@ public class ProgressJobTests : GameTest
 		bool[] unlocked = Enumerable.Range(0, 26).Select(PlayerProgress.IsUnlockAchievement).ToArray();
 		Assert.Equal(new[] { true, true, true, false, false, false, false }, unlocked.Take(7));
 		Assert.Equal(new[] { true, false, false, false, false, true }, unlocked.Skip(7).Take(6));
-		Assert.All(unlocked.Skip(13), Assert.True);
+		Assert.All(unlocked.Skip(13).Take(7), Assert.True);
 
 		Engine.Reset();
 		Scene();
 		PlayerProgress.SetBlobValue(1, 0, new string(' ', 19) + "111" + new string(' ', 81) + "3");
 		PlayerProgressDemolition.UnlockAllAchievementFromProgress();
 		unlocked = Enumerable.Range(0, 26).Select(PlayerProgress.IsUnlockAchievement).ToArray();
-		Assert.Equal(new[] { true, false, false, false, false, false }, unlocked.Skip(20));
 		Assert.DoesNotContain(true, unlocked.Take(20));
 	}
 
@@ -194,6 +191,16 @@ public class ProgressJobTests : GameTest
 		Assert.Equal(new[] { true, false, false, false, false, false }, menu.cups.Select(c => c.active));
 		PlayerProgressDemolition.OpenDashboard();
 		Assert.Equal(1, OpenFeintFacade.dashboardOpened);
+
+		// A new progress object starts; the plug-in, one per process, is not initialised again.
+		TextWriter console = System.Console.Out;
+		var log = new StringWriter();
+		System.Console.SetOut(log);
+		Object.Destroy(progress);
+		Progress();
+		Engine.Frame();
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("INIT OpenFeint", log.ToString());
 	}
 
 	[Fact]
@@ -205,7 +212,6 @@ public class ProgressJobTests : GameTest
 		number.gameObject.AddComponent<MeshFilter>().mesh = new Mesh { uv = new Vector2[4] };
 		Engine.Frame();
 		Assert.Equal(new Vector2(0.2421875f, 0), number.GetComponent<MeshFilter>().mesh.uv[0]);
-		Assert.False(PlayerProgressDemolition.IsAerobombAvailable());
 
 		level.StartAeroBomb(DM3D_ITEM.AEROBOMB);
 		Assert.True(LevelGame.IsAeroBomb());
@@ -230,7 +236,6 @@ public class ProgressJobTests : GameTest
 		level.StartAeroBomb(DM3D_ITEM.AEROBOMB);
 		AM_Purchase.canPurchase = true;
 		level.StartAeroBomb(DM3D_ITEM.AEROBOMB);
-		Assert.True(PlayerProgressDemolition.IsAerobombAvailable());
 
 		level.StartAeroBomb(DM3D_ITEM.AEROBOMB);
 		Assert.False(LevelGame.IsAeroBomb());

@@ -197,6 +197,16 @@ public class TutorialTests : GameTest
 		Assert.All(BombPositionClass.allBombPositions.Cast<BombPositionClass>(), m => Assert.False(m.gameObject.active));
 	}
 
+	/// <summary>A finger put down for a frame, lifted the next, as a device reports a tap.</summary>
+	static void Tap (int finger, Vector2 position)
+	{
+		Input.touches = new[] { new Touch { fingerId = finger, position = position, phase = TouchPhase.Began } };
+		Engine.Frame();
+		Input.touches[0].phase = TouchPhase.Ended;
+		Engine.Frame();
+		Input.touches = new Touch[0];
+	}
+
 	[Fact]
 	public void J14_MenuFindsTheFirstNewTouchAndPlaysTheButton ()
 	{
@@ -207,21 +217,25 @@ public class TutorialTests : GameTest
 		var onButton = new Vector2(480, 320);
 		Input.touches = new[] { new Touch { fingerId = 1, position = onButton, phase = TouchPhase.Moved }, new Touch { fingerId = 2, position = new Vector2(10, 10), phase = TouchPhase.Began } };
 		Engine.Frame();
+		Input.touches = new Touch[0];
 		Engine.RunFor(0.2f);
 		Assert.False(anim.isPlaying);
 
-		Input.touches = new[] { new Touch { fingerId = 3, position = onButton, phase = TouchPhase.Began } };
-		Engine.Frame();
-		Engine.RunFor(0.12f);
+		Tap(3, onButton);
+		Engine.RunFor(0.1f);
 		Assert.True(anim.IsPlaying("button_click"));
 		Assert.Equal(0.35f, anim["button_click"].speed, 4);
 		Engine.RunFor(0.3f);
 		Assert.True(anim.IsPlaying("button_release"));
 		Assert.Equal(0.5f, anim["button_release"].speed, 4);
 		anim.Stop();
+		// A tap while the button plays is not taken; once it is ready, a new one is.
+		Tap(4, onButton);
 		Engine.RunFor(0.8f);
 		Assert.False(anim.isPlaying);
-		Engine.RunFor(0.6f);
+		Engine.RunFor(0.3f);
+		Tap(5, onButton);
+		Engine.RunFor(0.1f);
 		Assert.True(anim.IsPlaying("button_click"));
 	}
 }

@@ -118,6 +118,7 @@ namespace UnityEngine
 			{
 				bool wake = value && !_active;
 				_active = value;
+				// Made active again: Awake for behaviours that have had none, OnEnable for all.
 				if (wake) AwakeTree(false);
 			}
 		}
@@ -255,9 +256,11 @@ namespace UnityEngine
 
 		internal void Wake ()
 		{
-			if (awoken) return;
-			awoken = true;
-			Engine.Call(this, "Awake", Engine.NoArg);
+			if (!awoken)
+			{
+				awoken = true;
+				Engine.Call(this, "Awake", Engine.NoArg);
+			}
 			if (!destroyed && enabled) Engine.Call(this, "OnEnable", Engine.NoArg);
 		}
 
@@ -373,7 +376,7 @@ namespace UnityEngine
 		internal static int frameCount;
 
 		/// <summary>Runs one frame: Start once before a behaviour's first update, FixedUpdate, Update,
-		/// the coroutines, LateUpdate; Time advances first.</summary>
+		/// the coroutines, LateUpdate, OnGUI; Time advances first.</summary>
 		public static void Frame ()
 		{
 			frameCount++;
@@ -388,7 +391,7 @@ namespace UnityEngine
 					object r = Call(b, "Start", NoArg);
 					if (r is IEnumerator routine) b.StartCoroutine(routine);
 				}
-			foreach (string message in new[] { "FixedUpdate", "Update", null, "LateUpdate" })
+			foreach (string message in new[] { "FixedUpdate", "Update", null, "LateUpdate", "OnGUI" })
 				foreach (MonoBehaviour b in live)
 				{
 					if (!Runs(b) || !b.started) continue;
