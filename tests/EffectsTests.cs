@@ -128,7 +128,7 @@ public class EffectTests : GameTest
 		CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
 		var prompt = Make<DoubleText>("prompt", d => { d.gameObject.AddComponent<TextMesh>(); d.gameObject.AddComponent<Renderer>(); });
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
-		var fps = Make<FPS>("fps");
+		Make<FPS>("fps");
 		var box = Make<BoxCollider>("box");
 		box.size = new Vector3(3, 2, 4);
 		var ring = Make<LookAtRotate>("ring", r => r.transform.parent = box.transform);
