@@ -97,11 +97,11 @@ public class SoundMusic : MonoBehaviour {
 	
 	private float 		_time;
 	public void OnApplicationPause (bool pause) {
-		// Only the music position is saved; on resume both sources restart, even one that is
-		// switched off.
+		// Only the music position is saved; on resume each source restarts only if its setting
+		// is on.
 		if (!IsOnMusic() && !IsOnSound()) return;
 		if (pause) { _time = _audio[0].time; _audio[0].Stop(); }
-		else { _audio[0].Play(); _audio[0].time = _time; _audio[1].Play(); }
+		else { if (IsOnMusic()) { _audio[0].Play(); _audio[0].time = _time; } if (IsOnSound()) _audio[1].Play(); }
 	}
 	
 	private float[]		_t;

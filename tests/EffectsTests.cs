@@ -48,6 +48,9 @@ public class SoundTests : GameTest
 		Assert.Equal("", Playing(music._audio[0]));
 		Assert.Equal("ambient0", Playing(music._audio[1]));
 		Assert.Equal("menu1", Playing(Sound.BombBox(false).audio));
+		music.OnApplicationPause(true);
+		music.OnApplicationPause(false);
+		Assert.Equal("", Playing(music._audio[0]));
 		Engine.RunFor(2.1f);
 		Assert.StartsWith("noise", Playing(((Sound)Object.FindObjectOfType(typeof(Sound))).audio));
 
@@ -62,6 +65,7 @@ public class SoundTests : GameTest
 		music.OnApplicationPause(false);
 		Assert.Equal(12, music._audio[0].time);
 		Assert.Equal("music1", Playing(music._audio[0]));
+		Assert.Equal("", Playing(music._audio[1]));
 		Engine.RunFor(20);
 		Assert.Null(Object.FindObjectOfType(typeof(Sound)));
 	}
