@@ -132,6 +132,9 @@ public class LevelTests : GameTest
 		Assert.Equal(new Vector3(0, 0.2f, 0.09f), a.transform.localPosition);
 		Assert.Equal(BOMB_TYPE.NORMAL, beams[0].bombType);
 		Assert.Same(a, beams[0].bomb);
+		// A second run makes a new effect for each bomb in place of the last run's.
+		BombClass.StartExplosion();
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(ParticleEmitter)).Length);
 
 		BombClass.RemoveAllBombs();
 		Assert.Equal(0, BombClass.allBombs.length);
