@@ -27,6 +27,8 @@ public class FPS : MonoBehaviour {
 	}
 
 	public void Update () {
+		// A paused frame (time scale zero) has no frame rate to add.
+		if (Time.deltaTime == 0) return;
 		timeleft -= Time.deltaTime;
 		// Sums the instant frame rate scaled by timeScale; the shown value is its mean over
 		// updateInterval.

@@ -33,7 +33,7 @@ public class Sound : MonoBehaviour {
 	public	static Sound Explode (Vector3 position, BOMB_TYPE bombType) {
 		AudioClip _clip;
 		if (bombType == BOMB_TYPE.VACUUM) _clip = GetSoundPrefab().explosionClip[3];
-		else _clip = GetSoundPrefab().explosionClip[(int)(Random.value*3)];
+		else _clip = GetSoundPrefab().explosionClip[(int)(Random.value*3)%3];
 		return Create(position, _clip);
 	}
 	
@@ -58,8 +58,8 @@ public class Sound : MonoBehaviour {
 	}
 	
 	static public Sound Noise () {
-		// Random.value of 1 would give an index equal to Length, out of range.
-		return Create(Vector3.zero, GetSoundPrefab().noiseClip[(int)(Random.value*GetSoundPrefab().noiseClip.Length)]);
+		// Random.value can be 1, so the index wraps to stay below Length.
+		return Create(Vector3.zero, GetSoundPrefab().noiseClip[(int)(Random.value*GetSoundPrefab().noiseClip.Length)%GetSoundPrefab().noiseClip.Length]);
 	}
 	
 	public IEnumerator Start () {
