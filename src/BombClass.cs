@@ -89,7 +89,7 @@ public class BombClass : MonoBehaviour
 		
 		// The bomb is held aside, the bombs between the old and new slot shift by one, and it is
 		// stored in the new slot, e.g. moving order 4 to 2 shifts slots 2 and 3 down to 3 and 4.
-		object faa=allBombs[currentOrder-1];
+		object movedBomb=allBombs[currentOrder-1];
 		int i;
 		if(currentOrder>newOrder)
 		for(i=currentOrder-1;i>newOrder-1;i--)
@@ -97,7 +97,7 @@ public class BombClass : MonoBehaviour
 		else
 		for(i=currentOrder-1;i<newOrder-1;i++)
 			allBombs[i]=allBombs[i+1];
-		allBombs[newOrder-1]=faa;
+		allBombs[newOrder-1]=movedBomb;
 	}
 	
 	public virtual void SetTransform(BeamClass parentBeam)

@@ -9,14 +9,14 @@ public class FPS : MonoBehaviour {
 			static	private float		accum; // FPS accumulated over the interval
 			static	private int 		frames; // Frames drawn over the interval
 			static	private float 		timeleft; // Left time for current interval
-			static	private float		gy;
+			static	private float		fps;
 
 	public FPS() {
 		updateInterval = 0.5f;
 	}
 
 	public void OnGUI () {
-		GUI.Button(new Rect(10,10,80,20), "FPS: " + gy.ToString("##0.00"));
+		GUI.Button(new Rect(10,10,80,20), "FPS: " + fps.ToString("##0.00"));
 	}
 
 	static FPS() {
@@ -37,7 +37,7 @@ public class FPS : MonoBehaviour {
 	
 		if( timeleft <= 0.0 )
 		{
-			gy = accum/frames;
+			fps = accum/frames;
 			timeleft = updateInterval;
 			accum = 0.0f;
 			frames = 0;

@@ -6,8 +6,8 @@ public class LookAtRotate : MonoBehaviour {
 		// Requires the parent to carry a BoxCollider. Sits at the bottom face, scaled to 0.3 of
 		// the horizontal diagonal.
 		Vector3 size = (transform.parent.collider as BoxCollider).size;
-		float by_c = -0.5f*size.y;
-		transform.localPosition = new Vector3(transform.localPosition.x, by_c, transform.localPosition.z);
+		float bottomY = -0.5f*size.y;
+		transform.localPosition = new Vector3(transform.localPosition.x, bottomY, transform.localPosition.z);
 		size.y = 0;
 		transform.localScale = Vector3.one*size.magnitude*0.3f;
 	}
