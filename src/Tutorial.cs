@@ -230,10 +230,10 @@ public class Tutorial : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		UnityEngine.Rect inset = finger[0].pixelInset;
+		Rect inset = finger[0].pixelInset;
 		// The finger insets are authored for a 960-pixel long side; for example on a 1920-pixel
 		// screen the scale is 2 * 0.85 = 1.7, and the circle then uses 1.7 * 0.75 = 1.275.
-		float scale = (1f * UnityEngine.Mathf.Max(UnityEngine.Screen.width, UnityEngine.Screen.height) / 960f) * 0.85f;
+		float scale = (Mathf.Max(Screen.width, Screen.height) / 960f) * 0.85f;
 		inset.x = inset.x * scale;
 		inset.y = inset.y * scale;
 		inset.height = inset.height * scale;
@@ -277,8 +277,8 @@ public class Tutorial : MonoBehaviour
 	{
 		// Pulses all three channels of the marker material together between 0.5 and 1.0, so it
 		// flashes in grey tones rather than shifting hue.
-		float brightness = 0.75f + (0.25f * UnityEngine.Mathf.Sin(UnityEngine.Time.fixedTime * 10f));
-		UnityEngine.Color color = posMat.color;
+		float brightness = 0.75f + (0.25f * Mathf.Sin(Time.fixedTime * 10f));
+		Color color = posMat.color;
 		color.b = brightness;
 		posMat.color = color;
 		color = posMat.color;
@@ -292,19 +292,19 @@ public class Tutorial : MonoBehaviour
 	public virtual void LateUpdate()
 	{
 		if (_fingerPhase == FINGER_PHASE.DEFAULT) return;
-		_fingerPhaseTime -= UnityEngine.Time.deltaTime;
+		_fingerPhaseTime -= Time.deltaTime;
 		// The finger animation loops on a 4-second cycle counted down from 4; the tap textures use
 		// a 2-second sub-cycle, showing the pressed frame while the remainder is at most 0.7.
 		if (!(_fingerPhaseTime > 0)) _fingerPhaseTime = 4;
 		// Index 0 holds the landscape position and index 1 the portrait one; TAP_3D stores the
 		// same point in both.
-		UnityEngine.Vector3 position = _fingerPosition[RotateScreen4.isHorisontal ? 0 : 1];
+		Vector3 position = _fingerPosition[RotateScreen4.isHorisontal ? 0 : 1];
 		FINGER_PHASE phase = _fingerPhase;
 		if (phase == FINGER_PHASE.TAP_2D)
 		{
 			position = GameMenu.GetCamera().WorldToScreenPoint(position);
-			position.x = position.x / UnityEngine.Screen.width;
-			position.y = position.y / UnityEngine.Screen.height;
+			position.x = position.x / Screen.width;
+			position.y = position.y / Screen.height;
 			position.z = 0;
 			finger[0].transform.position = position;
 			finger[0].texture = fingerTextures[_fingerPhaseTime % 2 <= 0.7f ? 1 : 0];
@@ -314,11 +314,11 @@ public class Tutorial : MonoBehaviour
 		{
 			// The main camera can be missing, in which case the finger keeps its last screen
 			// position while the texture still animates.
-			if (UnityEngine.Camera.main)
+			if (Camera.main)
 			{
-				position = UnityEngine.Camera.main.WorldToScreenPoint(position);
-				position.x = position.x / UnityEngine.Screen.width;
-				position.y = position.y / UnityEngine.Screen.height;
+				position = Camera.main.WorldToScreenPoint(position);
+				position.x = position.x / Screen.width;
+				position.y = position.y / Screen.height;
 				position.z = 0;
 				finger[0].transform.position = position;
 			}
@@ -328,16 +328,16 @@ public class Tutorial : MonoBehaviour
 		else if (phase == FINGER_PHASE.SLIDE)
 		{
 			position = GameMenu.GetCamera().WorldToScreenPoint(position);
-			UnityEngine.Vector3 offset = UnityEngine.Vector3.zero;
+			Vector3 offset = Vector3.zero;
 			// The slide moves sideways by 0.06 of screen width, or downward by 0.08 of screen
 			// height when the step marks the slide as vertical.
-			if (!_vertical) offset = new UnityEngine.Vector3(0.06f, 0, 0); else offset = -new UnityEngine.Vector3(0, 0.08f, 0);
-			position.x = position.x / UnityEngine.Screen.width;
-			position.y = position.y / UnityEngine.Screen.height;
+			if (!_vertical) offset = new Vector3(0.06f, 0, 0); else offset = -new Vector3(0, 0.08f, 0);
+			position.x = position.x / Screen.width;
+			position.y = position.y / Screen.height;
 			position.z = 0;
 			// The cosine is scaled by 1.2 and clamped, so the finger rests briefly at each end of
 			// the slide before turning back.
-			position += offset * UnityEngine.Mathf.Clamp(-UnityEngine.Mathf.Cos(_fingerPhaseTime / 2 * Mathf.PI) * 1.2f, -1, 1);
+			position += offset * Mathf.Clamp(-Mathf.Cos(_fingerPhaseTime / 2 * Mathf.PI) * 1.2f, -1, 1);
 			finger[0].transform.position = position;
 			finger[0].texture = fingerTextures[_fingerPhaseTime >= 2 ? 1 : 0];
 			circle[0].texture = fingerTextures[_fingerPhaseTime >= 2 ? 3 : 2];
@@ -366,7 +366,7 @@ public class Tutorial : MonoBehaviour
 		}
 	}
 	
-	private static void FingerPhaseTap2D(UnityEngine.Vector3[] position)
+	private static void FingerPhaseTap2D(Vector3[] position)
 	{
 		if (!_this) return;
 		_fingerPosition = position;
@@ -379,12 +379,12 @@ public class Tutorial : MonoBehaviour
 		_this.finger[0].gameObject.layer = _this.circle[0].gameObject.layer = 8;
 	}
 	
-	private static void FingerPhaseTap3D(UnityEngine.Vector3 position)
+	private static void FingerPhaseTap3D(Vector3 position)
 	{
 		FingerPhaseTap3D(position, -500);
 	}
 	
-	private static void FingerPhaseTap3D(UnityEngine.Vector3 position, float x)
+	private static void FingerPhaseTap3D(Vector3 position, float x)
 	{
 		if (!_this) return;
 		_fingerPosition = new Vector3[] {position, position};
@@ -395,10 +395,10 @@ public class Tutorial : MonoBehaviour
 		_this.finger[0].gameObject.layer = _this.circle[0].gameObject.layer = 0;
 		// Any angle of -400 or below means "leave the camera where it is"; the one-argument
 		// overload passes -500 for that reason.
-		if (!(x <= -400)) CameraClass.MoveTo(position, new UnityEngine.Vector3(x, 0, 2.5f));
+		if (!(x <= -400)) CameraClass.MoveTo(position, new Vector3(x, 0, 2.5f));
 	}
 	
-	private static void FingerPhaseSlide(UnityEngine.Vector3[] position)
+	private static void FingerPhaseSlide(Vector3[] position)
 	{
 		if (!_this) return;
 		_fingerPosition = position;
@@ -483,11 +483,11 @@ public class Tutorial : MonoBehaviour
 		// The bomb counts as placed when the rotation matches exactly and the position is within
 		// 0.1 of the target; for example a target of -0.66 accepts anything from -0.76 to -0.56
 		// exclusive of the ends.
-		if (_mustSetMoveBomb && (rotation == _mustSetMoveBombRotation) && !(UnityEngine.Mathf.Abs(position - _mustSetMoveBombPosition) >= 0.1f))
+		if (_mustSetMoveBomb && (rotation == _mustSetMoveBombRotation) && !(Mathf.Abs(position - _mustSetMoveBombPosition) >= 0.1f))
 		{
 			// Re-sends Start to the main camera before advancing, so camera setup runs again once
 			// the bomb lands in the expected spot.
-			UnityEngine.Camera.main.gameObject.SendMessage("Start", null);
+			Camera.main.gameObject.SendMessage("Start", null);
 			NextTutorial();
 		}
 		return result;
@@ -680,7 +680,7 @@ public class Tutorial : MonoBehaviour
 		_dontHideHeightPlaneType = HEIGHT_PLANE_TYPE.DEFAULT;
 		_mustFlipFinger = false;
 		_mustFlipFingerV = false;
-		UnityEngine.Debug.Log(("next tutorial (" + _currentLevel) + ":" + _currentTutorial + ")");
+		Debug.Log("next tutorial (" + _currentLevel + ":" + _currentTutorial + ")");
 		ResetCapability();
 		NoFinger();
 		switch (_currentLevel)
@@ -700,7 +700,7 @@ public class Tutorial : MonoBehaviour
 			case 2:
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 0;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(1) + new UnityEngine.Vector3(0, -0.05f, 0), 180);
+				FingerPhaseTap3D(LevelGame.GetHintPoint(1) + new Vector3(0, -0.05f, 0), 180);
 				_currentHintShow = 1;
 				break;
 			case 3:
@@ -713,7 +713,7 @@ public class Tutorial : MonoBehaviour
 				_mustSetMoveBomb = _canSetMoveBomb = true;
 				_mustSetMoveBombPosition = -0.66f;
 				_mustSetMoveBombRotation = 2;
-				UnityEngine.Vector3 localPosition = (BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.transform.localPosition;
+				Vector3 localPosition = (BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.transform.localPosition;
 				localPosition.y = -0.66f;
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.transform.localPosition = localPosition;
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = true;
@@ -724,13 +724,13 @@ public class Tutorial : MonoBehaviour
 			case 5:
 				_mustCloseBoxOFF = _canCloseBoxOFF = true;
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = false;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(8)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(8)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(8)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(8)[1] - new Vector3(0, 0.017f, 0)});
 				_currentInterfaceHintShow = 8;
 				break;
 			case 6:
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 1;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(4) + new UnityEngine.Vector3(0, -0.05f, 0), 90);
+				FingerPhaseTap3D(LevelGame.GetHintPoint(4) + new Vector3(0, -0.05f, 0), 90);
 				_currentHintShow = 4;
 				break;
 			case 7:
@@ -745,12 +745,12 @@ public class Tutorial : MonoBehaviour
 			case 8:
 				_mustCloseBoxON = _canCloseBoxON = true;
 				(BombPositionClass.allBombPositions[1] as BombPositionClass).gameObject.active = false;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_currentInterfaceHintShow = 9;
 				break;
 			case 9:
 				_mustExplode = _canExplode = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new Vector3(0, 0.027f, 0)});
 				CameraClass.MoveToStartPosition();
 				_currentInterfaceHintShow = 7;
 				break;
@@ -771,25 +771,25 @@ public class Tutorial : MonoBehaviour
 			case 1:
 				_mustWaitForClick = true;
 				_currentHintShow = 6;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(6), new UnityEngine.Vector3(-45, 20, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(6), new Vector3(-45, 20, 2.5f));
 				break;
 			case 2:
 				_mustShowHeightPlane = _canShowHeightPlane = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(5)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(5)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(5)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(5)[1] - new Vector3(0, 0.027f, 0)});
 				_currentInterfaceHintShow = 5;
 				break;
 			case 3:
 				_dontHideHeightPlaneType = HEIGHT_PLANE_TYPE.GREEN;
 				_canShowHeightPlane = false;
 				_currentHintShow = 4;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new UnityEngine.Vector3(20, 10, 3.4f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new Vector3(20, 10, 3.4f));
 				_mustWaitForClick = true;
 				break;
 			case 4:
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 4;
 				_currentHintShow = 3;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(3) + new UnityEngine.Vector3(0, -0.05f, 0), 0);
+				FingerPhaseTap3D(LevelGame.GetHintPoint(3) + new Vector3(0, -0.05f, 0), 0);
 				break;
 			case 5:
 				_canSelectBeam = true;
@@ -801,13 +801,13 @@ public class Tutorial : MonoBehaviour
 				break;
 			case 6:
 				_mustCloseBoxOFF = _canCloseBoxOFF = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(8)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(8)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(8)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(8)[1] - new Vector3(0, 0.017f, 0)});
 				_currentInterfaceHintShow = 8;
 				break;
 			case 7:
 				_mustClear = _canClear = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(6)[0] + new UnityEngine.Vector3(0.024f, 0, 0), HintCloudClass.GetInterfaceHintPosition(6)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
-				CameraClass.MoveTo(new UnityEngine.Vector3(0.3f, 1, -0.2f), new UnityEngine.Vector3(-45, 0, 2.5f));
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(6)[0] + new Vector3(0.024f, 0, 0), HintCloudClass.GetInterfaceHintPosition(6)[1] - new Vector3(0, 0.027f, 0)});
+				CameraClass.MoveTo(new Vector3(0.3f, 1, -0.2f), new Vector3(-45, 0, 2.5f));
 				_currentInterfaceHintShow = 6;
 				break;
 			case 8:
@@ -815,7 +815,7 @@ public class Tutorial : MonoBehaviour
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 1;
 				_currentHintShow = 1;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new UnityEngine.Vector3(-45, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new Vector3(-45, 0, 2.5f));
 				break;
 			case 9:
 				_canSelectBeam = true;
@@ -828,7 +828,7 @@ public class Tutorial : MonoBehaviour
 			case 10:
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = false;
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
@@ -837,7 +837,7 @@ public class Tutorial : MonoBehaviour
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 2;
 				_currentHintShow = 0;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new UnityEngine.Vector3(45, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new Vector3(45, 0, 2.5f));
 				break;
 			case 12:
 				_canSelectBeam = true;
@@ -850,13 +850,13 @@ public class Tutorial : MonoBehaviour
 			case 13:
 				(BombPositionClass.allBombPositions[1] as BombPositionClass).gameObject.active = false;
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
 			case 14:
 				_mustExplode = _canExplode = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new UnityEngine.Vector3(0.022f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new Vector3(0.022f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new Vector3(0, 0.027f, 0)});
 				_currentInterfaceHintShow = 7;
 				CameraClass.MoveToStartPosition();
 				_mustFlipFinger = true;
@@ -874,17 +874,17 @@ public class Tutorial : MonoBehaviour
 			case 0:
 				_mustWaitForClick = true;
 				_currentHintShow = 2;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(2), new UnityEngine.Vector3(90, 20, 5));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(2), new Vector3(90, 20, 5));
 				break;
 			case 1:
 				_mustShowHeightPlane = _canShowHeightPlane = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(5)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(5)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(5)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(5)[1] - new Vector3(0, 0.027f, 0)});
 				CameraClass.MoveToStartPosition();
 				_currentInterfaceHintShow = 5;
 				break;
 			case 2:
 				_canShowHeightPlane = false;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new UnityEngine.Vector3(45, 20, 4.4f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new Vector3(45, 20, 4.4f));
 				_currentHintShow = 0;
 				_dontHideHeightPlaneType = HEIGHT_PLANE_TYPE.GOLD;
 				_mustWaitForClick = true;
@@ -894,7 +894,7 @@ public class Tutorial : MonoBehaviour
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 0;
 				_currentHintShow = 1;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new UnityEngine.Vector3(0, 0, 1.9f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new Vector3(0, 0, 1.9f));
 				break;
 			case 4:
 				_currentInterfaceHintShow = 1;
@@ -913,13 +913,13 @@ public class Tutorial : MonoBehaviour
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = false;
 				_mustSetChangeBomb = _canSetChangeBomb = true;
 				_mustSetChangeBombType = BOMB_TYPE.DOUBLE;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(1)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(1)[1] - new UnityEngine.Vector3(-0.01f, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(1)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(1)[1] - new Vector3(-0.01f, 0.027f, 0)});
 				_currentInterfaceHintShow = 1;
 				_currentInterfaceHintText = 11;
 				break;
 			case 7:
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
@@ -928,7 +928,7 @@ public class Tutorial : MonoBehaviour
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 1;
 				_currentHintShow = 3;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(3), new UnityEngine.Vector3(180, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(3), new Vector3(180, 0, 2.5f));
 				break;
 			case 9:
 				_canSelectBeam = true;
@@ -941,7 +941,7 @@ public class Tutorial : MonoBehaviour
 			case 10:
 				(BombPositionClass.allBombPositions[1] as BombPositionClass).gameObject.active = false;
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
@@ -950,7 +950,7 @@ public class Tutorial : MonoBehaviour
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 2;
 				_currentHintShow = 4;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new UnityEngine.Vector3(-130, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new Vector3(-130, 0, 2.5f));
 				break;
 			case 12:
 				_canSelectBeam = true;
@@ -963,13 +963,13 @@ public class Tutorial : MonoBehaviour
 			case 13:
 				(BombPositionClass.allBombPositions[2] as BombPositionClass).gameObject.active = false;
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
 			case 14:
 				_mustExplode = _canExplode = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new Vector3(0, 0.027f, 0)});
 				CameraClass.MoveToStartPosition();
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 7;
@@ -987,14 +987,14 @@ public class Tutorial : MonoBehaviour
 			case 0:
 				_mustWaitForClick = true;
 				_currentHintShow = 2;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(2), new UnityEngine.Vector3(135, 0, 4));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(2), new Vector3(135, 0, 4));
 				break;
 			case 1:
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 0;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(1) + new UnityEngine.Vector3(0, -0.5f, 0));
+				FingerPhaseTap3D(LevelGame.GetHintPoint(1) + new Vector3(0, -0.5f, 0));
 				_currentHintShow = 1;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new UnityEngine.Vector3(-90, 0, 3.4f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(1), new Vector3(-90, 0, 3.4f));
 				break;
 			case 2:
 				_canSelectBeam = true;
@@ -1004,35 +1004,35 @@ public class Tutorial : MonoBehaviour
 				// If the bomb already sits at the target rotation and within 0.1 of the target
 				// position, the step is skipped by recursing into the next one and returning, so
 				// the code after it must not run for this step.
-				if ((BeamClass.allBeams[0] as BeamClass).bombRotation == _mustSetMoveBombRotation && !(UnityEngine.Mathf.Abs((BeamClass.allBeams[0] as BeamClass).bombPosition - _mustSetMoveBombPosition) >= 0.1f))
+				if ((BeamClass.allBeams[0] as BeamClass).bombRotation == _mustSetMoveBombRotation && !(Mathf.Abs((BeamClass.allBeams[0] as BeamClass).bombPosition - _mustSetMoveBombPosition) >= 0.1f))
 				{
 					NextTutorial();
 					return;
 				}
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = true;
 				_mustSetMoveBomb = _canSetMoveBomb = true;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(4) + new UnityEngine.Vector3(0, -0.12f, -0.04f));
+				FingerPhaseTap3D(LevelGame.GetHintPoint(4) + new Vector3(0, -0.12f, -0.04f));
 				_currentHintShow = 4;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new UnityEngine.Vector3(180, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(4), new Vector3(180, 0, 2.5f));
 				break;
 			case 3:
 				(BombPositionClass.allBombPositions[0] as BombPositionClass).gameObject.active = false;
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_mustFlipFinger = true;
 				_currentInterfaceHintShow = 9;
 				break;
 			case 4:
 				_mustSelectBeam = _canSelectBeam = true;
 				_mustSelectBeamIndex = 1;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(0) + new UnityEngine.Vector3(0, -0.5f, 0));
+				FingerPhaseTap3D(LevelGame.GetHintPoint(0) + new Vector3(0, -0.5f, 0));
 				_currentHintShow = 0;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new UnityEngine.Vector3(180, 0, 2.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new Vector3(180, 0, 2.5f));
 				break;
 			case 5:
 				_mustSetChangeBomb = _canSetChangeBomb = true;
 				_mustSetChangeBombType = BOMB_TYPE.DOUBLE;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(1)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(1)[1] - new UnityEngine.Vector3(-0.01f, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(1)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(1)[1] - new Vector3(-0.01f, 0.027f, 0)});
 				_currentInterfaceHintShow = 1;
 				_currentInterfaceHintText = 11;
 				break;
@@ -1043,15 +1043,15 @@ public class Tutorial : MonoBehaviour
 				_mustSetMoveBombRotation = 3;
 				// Same skip as the first bomb: a bomb already placed correctly on beam 1 moves
 				// straight on to the next step.
-				if ((BeamClass.allBeams[1] as BeamClass).bombRotation == _mustSetMoveBombRotation && !(UnityEngine.Mathf.Abs((BeamClass.allBeams[1] as BeamClass).bombPosition - _mustSetMoveBombPosition) >= 0.1f))
+				if ((BeamClass.allBeams[1] as BeamClass).bombRotation == _mustSetMoveBombRotation && !(Mathf.Abs((BeamClass.allBeams[1] as BeamClass).bombPosition - _mustSetMoveBombPosition) >= 0.1f))
 				{
 					NextTutorial();
 					return;
 				}
 				(BombPositionClass.allBombPositions[1] as BombPositionClass).gameObject.active = true;
 				_mustSetMoveBomb = _canSetMoveBomb = true;
-				FingerPhaseTap3D(LevelGame.GetHintPoint(3) + new UnityEngine.Vector3(0.04f, -0.12f, 0));
-				CameraClass.MoveTo(LevelGame.GetHintPoint(3), new UnityEngine.Vector3(90, 0, 2.5f));
+				FingerPhaseTap3D(LevelGame.GetHintPoint(3) + new Vector3(0.04f, -0.12f, 0));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(3), new Vector3(90, 0, 2.5f));
 				_currentHintShow = 3;
 				break;
 			case 7:
@@ -1068,19 +1068,19 @@ public class Tutorial : MonoBehaviour
 			case 9:
 				_mustSetOrder = _canSetOrder = true;
 				_mustSetOrderValue = 1;
-				FingerPhaseSlide(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(10)[0] - new UnityEngine.Vector3(0, 0.012f, 0), HintCloudClass.GetInterfaceHintPosition(10)[1] + new UnityEngine.Vector3(0.012f, 0, 0)});
+				FingerPhaseSlide(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(10)[0] - new Vector3(0, 0.012f, 0), HintCloudClass.GetInterfaceHintPosition(10)[1] + new Vector3(0.012f, 0, 0)});
 				_currentInterfaceHintShow = 10;
 				_mustFlipFinger = true;
 				_mustFlipFingerV = true;
 				break;
 			case 10:
 				_mustCloseBoxON = _canCloseBoxON = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new UnityEngine.Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new UnityEngine.Vector3(0, 0.017f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(9)[0] + new Vector3(0.035f, 0, 0), HintCloudClass.GetInterfaceHintPosition(9)[1] - new Vector3(0, 0.017f, 0)});
 				_currentInterfaceHintShow = 9;
 				break;
 			case 11:
 				_mustExplode = _canExplode = true;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(7)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(7)[1] - new Vector3(0, 0.027f, 0)});
 				CameraClass.MoveToStartPosition();
 				_currentInterfaceHintShow = 7;
 				break;
@@ -1179,7 +1179,7 @@ public class Tutorial : MonoBehaviour
 				_mustHelp = _canHelp = true;
 				_helpNumber = -1;
 				_currentInterfaceHintShow = 4;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(4)[0] + new UnityEngine.Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(4)[1] - new UnityEngine.Vector3(0, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(4)[0] + new Vector3(0.025f, 0, 0), HintCloudClass.GetInterfaceHintPosition(4)[1] - new Vector3(0, 0.027f, 0)});
 				break;
 			case 1:
 				DisableCapability();
@@ -1193,7 +1193,7 @@ public class Tutorial : MonoBehaviour
 				_helpNumber = 2;
 				_currentInterfaceHintShow = 12;
 				_currentInterfaceHintText = 4;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(12)[0] - new UnityEngine.Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(12)[1] - new UnityEngine.Vector3(-0.01f, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(12)[0] - new Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(12)[1] - new Vector3(-0.01f, 0.027f, 0)});
 				break;
 			case 3:
 				DisableCapability();
@@ -1207,7 +1207,7 @@ public class Tutorial : MonoBehaviour
 				_helpNumber = 3;
 				_currentInterfaceHintShow = 13;
 				_currentInterfaceHintText = 4;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(13)[0] - new UnityEngine.Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(13)[1] - new UnityEngine.Vector3(-0.01f, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(13)[0] - new Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(13)[1] - new Vector3(-0.01f, 0.027f, 0)});
 				break;
 			case 5:
 				DisableCapability();
@@ -1221,12 +1221,12 @@ public class Tutorial : MonoBehaviour
 				_helpNumber = 0;
 				_currentInterfaceHintShow = 14;
 				_currentInterfaceHintText = 17;
-				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(14)[0] - new UnityEngine.Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(14)[1] - new UnityEngine.Vector3(-0.01f, 0.027f, 0)});
+				FingerPhaseTap2D(new Vector3[] {HintCloudClass.GetInterfaceHintPosition(14)[0] - new Vector3(0, 0.017f, 0), HintCloudClass.GetInterfaceHintPosition(14)[1] - new Vector3(-0.01f, 0.027f, 0)});
 				break;
 			case 7:
 				_mustWaitForClick = true;
 				_currentHintShow = 0;
-				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new UnityEngine.Vector3(-45, 40, 3.5f));
+				CameraClass.MoveTo(LevelGame.GetHintPoint(0), new Vector3(-45, 40, 3.5f));
 				break;
 			case 8:
 				ResetCapability();
@@ -1315,30 +1315,30 @@ public class Tutorial : MonoBehaviour
 			}
 			hintCloud.gameObject.SetActiveRecursively(visible);
 		}
-		UnityEngine.Rect inset = _this.finger[0].pixelInset;
+		Rect inset = _this.finger[0].pixelInset;
 		// The finger is mirrored horizontally by making the inset width negative and its x offset
 		// positive; this applies in landscape for interface hints, for the confirm and detonate
 		// hints, or when the step asks for a flip.
 		if (((horizontal && ((_currentInterfaceHintShow >= 0) || (_currentHintShow < 0))) || ((_currentInterfaceHintShow == 9) || (_currentInterfaceHintShow == 7))) || _mustFlipFinger)
 		{
-			inset.x = UnityEngine.Mathf.Abs(inset.x);
-			inset.width = -UnityEngine.Mathf.Abs(inset.width);
+			inset.x = Mathf.Abs(inset.x);
+			inset.width = -Mathf.Abs(inset.width);
 		}
 		else
 		{
-			inset.x = -UnityEngine.Mathf.Abs(inset.x);
-			inset.width = UnityEngine.Mathf.Abs(inset.width);
+			inset.x = -Mathf.Abs(inset.x);
+			inset.width = Mathf.Abs(inset.width);
 		}
 		// A vertical flip uses the same trick on height and y, used for the relay order slide.
 		if (_mustFlipFingerV)
 		{
-			inset.y = UnityEngine.Mathf.Abs(inset.y);
-			inset.height = -UnityEngine.Mathf.Abs(inset.height);
+			inset.y = Mathf.Abs(inset.y);
+			inset.height = -Mathf.Abs(inset.height);
 		}
 		else
 		{
-			inset.y = -UnityEngine.Mathf.Abs(inset.y);
-			inset.height = UnityEngine.Mathf.Abs(inset.height);
+			inset.y = -Mathf.Abs(inset.y);
+			inset.height = Mathf.Abs(inset.height);
 		}
 		_this.finger[0].pixelInset = inset;
 	}
