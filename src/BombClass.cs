@@ -177,12 +177,7 @@ public class BombClass : MonoBehaviour
 	private static bool CanBendBeam(BOMB_TYPE bombType, BEAM_TYPE beamType)
 	{
 		// Only a DOUBLE bomb on a STEEL beam bends it; every other pair gives false.
-		bool r=(bombType==BOMB_TYPE.DOUBLE);
-		if(bombType==BOMB_TYPE.DOUBLE)
-		{
-			r=(beamType==BEAM_TYPE.STEEL);
-		}
-		return r;
+		return bombType==BOMB_TYPE.DOUBLE && beamType==BEAM_TYPE.STEEL;
 	}
 	
 	private void ApplyExplosion(Rigidbody rigidbody)

@@ -279,13 +279,7 @@ public class Tutorial : MonoBehaviour
 		// flashes in grey tones rather than shifting hue.
 		float brightness = 0.75f + (0.25f * Mathf.Sin(Time.fixedTime * 10f));
 		Color color = posMat.color;
-		color.b = brightness;
-		posMat.color = color;
-		color = posMat.color;
-		color.g = brightness;
-		posMat.color = color;
-		color = posMat.color;
-		color.r = brightness;
+		color.r = color.g = color.b = brightness;
 		posMat.color = color;
 	}
 	
@@ -299,8 +293,7 @@ public class Tutorial : MonoBehaviour
 		// Index 0 holds the landscape position and index 1 the portrait one; TAP_3D stores the
 		// same point in both.
 		Vector3 position = _fingerPosition[RotateScreen4.isHorisontal ? 0 : 1];
-		FINGER_PHASE phase = _fingerPhase;
-		if (phase == FINGER_PHASE.TAP_2D)
+		if (_fingerPhase == FINGER_PHASE.TAP_2D)
 		{
 			position = GameMenu.GetCamera().WorldToScreenPoint(position);
 			position.x = position.x / Screen.width;
@@ -310,7 +303,7 @@ public class Tutorial : MonoBehaviour
 			finger[0].texture = fingerTextures[_fingerPhaseTime % 2 <= 0.7f ? 1 : 0];
 			circle[0].texture = fingerTextures[_fingerPhaseTime % 2 <= 0.7f ? 3 : 2];
 		}
-		else if (phase == FINGER_PHASE.TAP_3D)
+		else if (_fingerPhase == FINGER_PHASE.TAP_3D)
 		{
 			// The main camera can be missing, in which case the finger keeps its last screen
 			// position while the texture still animates.
@@ -325,7 +318,7 @@ public class Tutorial : MonoBehaviour
 			finger[0].texture = fingerTextures[_fingerPhaseTime % 2 <= 0.7f ? 1 : 0];
 			circle[0].texture = fingerTextures[_fingerPhaseTime % 2 <= 0.7f ? 3 : 2];
 		}
-		else if (phase == FINGER_PHASE.SLIDE)
+		else if (_fingerPhase == FINGER_PHASE.SLIDE)
 		{
 			position = GameMenu.GetCamera().WorldToScreenPoint(position);
 			Vector3 offset = Vector3.zero;
@@ -352,15 +345,7 @@ public class Tutorial : MonoBehaviour
 			float cycle = _fingerPhaseTime % 2;
 			// Shows the pressed frame during 0-0.2 and 0.3-0.5 of each 2-second cycle, giving two
 			// quick taps that act out the double tap needed to confirm.
-			bool pressed = cycle < 0.2f;
-			if (!pressed)
-			{
-				pressed = cycle > 0.3f;
-				if (pressed)
-				{
-					pressed = cycle < 0.5f;
-				}
-			}
+			bool pressed = cycle < 0.2f || (cycle > 0.3f && cycle < 0.5f);
 			finger[1].texture = fingerTextures[pressed ? 1 : 0];
 			circle[1].texture = fingerTextures[pressed ? 3 : 2];
 		}
@@ -442,23 +427,14 @@ public class Tutorial : MonoBehaviour
 	
 	public static BOMB_TYPE GetBombType(int index)
 	{
-		// Only the second slot on level 3 gets type 2; every other slot gets type 1.
-		return (BOMB_TYPE)((index == 1) && (LevelGame.GetLevelNumber() == 3) ? 2 : 1);
+		// Only the second slot on level 3 gets a red bomb; every other slot gets a blue one.
+		return (index == 1) && (LevelGame.GetLevelNumber() == 3) ? BOMB_TYPE.DOUBLE : BOMB_TYPE.NORMAL;
 	}
 	
 	public static bool CanSelectBeam(int beamIndex)
 	{
 		if (CONST.DISABLE_TUTORIAL) return true;
-		bool allowed = _canSelectBeam;
-		if (allowed)
-		{
-			allowed = beamIndex == _mustSelectBeamIndex;
-		}
-		if (!allowed)
-		{
-			allowed = _mustSelectBeamIndex < 0;
-		}
-		bool result = allowed;
+		bool result = (_canSelectBeam && beamIndex == _mustSelectBeamIndex) || _mustSelectBeamIndex < 0;
 		// Selecting the required beam, or any beam when the index is negative, advances the
 		// tutorial even when the selection itself is refused, so the step moves on as a side
 		// effect of asking.
@@ -1293,20 +1269,12 @@ public class Tutorial : MonoBehaviour
 		bool horizontal = RotateScreen4.isHorisontal;
 		for (int i = 0; i < HintCloudClass.allHintClouds.length; i++)
 		{
-			bool active = i == _currentHintShow;
-			if (active)
-			{
-				active = !CONST.DISABLE_TUTORIAL;
-			}
+			bool active = i == _currentHintShow && !CONST.DISABLE_TUTORIAL;
 			(HintCloudClass.allHintClouds[i] as HintCloudClass).gameObject.SetActiveRecursively(active);
 		}
 		foreach (HintCloudClass hintCloud in HintCloudClass.allInterfaceHintClouds)
 		{
-			bool visible = hintCloud.index == _currentInterfaceHintShow;
-			if (visible)
-			{
-				visible = !CONST.DISABLE_TUTORIAL;
-			}
+			bool visible = hintCloud.index == _currentInterfaceHintShow && !CONST.DISABLE_TUTORIAL;
 			// The interface cloud text is set only for the visible cloud and only when a text
 			// index is set.
 			if (visible && (_currentInterfaceHintText >= 0))
