@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FPS : MonoBehaviour {
  
-	public float updateInterval;
+	public float updateInterval = 0.5f;
 			/// <summary>
 			/// These are static, so every FPS instance shares and advances the same counters.
 			/// </summary>
@@ -11,15 +11,8 @@ public class FPS : MonoBehaviour {
 			static	private float 		timeleft; // Left time for current interval
 			static	private float		fps;
 
-	public FPS() {
-		updateInterval = 0.5f;
-	}
-
 	public void OnGUI () {
 		GUI.Button(new Rect(10,10,80,20), "FPS: " + fps.ToString("##0.00"));
-	}
-
-	static FPS() {
 	}
 
 	public void Start () {

@@ -46,11 +46,6 @@ public class SoundMusic : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 	}
 	
-	public SoundMusic () {
-		// The first noise plays two seconds after start.
-		_t = new float[2] {2,0};
-	}
-	
 	public void Start () {
 		SetMusic(IsOnMusic());
 	}
@@ -104,7 +99,8 @@ public class SoundMusic : MonoBehaviour {
 		else { if (IsOnMusic()) { _audio[0].Play(); _audio[0].time = _time; } if (IsOnSound()) _audio[1].Play(); }
 	}
 	
-	private float[]		_t;
+	// The first noise plays two seconds after start.
+	private float[]		_t = new float[2] {2,0};
 	public void Update () {
 		// Random noises play only with sound on and music off, every 5 to 15 seconds.
 		if (!IsOnSound() || IsOnMusic()) return;

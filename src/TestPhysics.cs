@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestPhysics : MonoBehaviour {
 	
-	public TestPhysics () {
-		
-	}
-	
 	/// <summary>
 	/// Sleeps every rigidbody in this subtree, depth first, so the structure starts at rest.
 	/// </summary>

@@ -4,9 +4,6 @@ public class TestTouches : MonoBehaviour {
 	
 	public Texture touchTexture;
 	
-	public TestTouches() {
-	}
-	
 	public void OnGUI () {
 		int count = Input.touchCount;
 		for (int i = 0; i < count; i++) {

@@ -4,9 +4,6 @@ public class loadText : MonoBehaviour {
 
 	private float _t;
 
-	public loadText() {
-	}
-
 	public void OnEnable () {
 		_t = Time.fixedTime;
 	}
