@@ -211,7 +211,7 @@ public class BombClass : MonoBehaviour
 	virtual public void Explode()
 	{
 		BeamClass parentBeam=null;
-		if(transform.parent)parentBeam=(BeamClass)transform.parent.gameObject.GetComponent(typeof(BeamClass));
+		if(transform.parent)parentBeam=transform.parent.GetComponent<BeamClass>();
 		// Deactivating the bomb stops its Update, so Explode runs only once, and IsUnexplodedBombs
 		// then counts it as spent.
 		gameObject.SetActiveRecursively(false);
@@ -239,15 +239,7 @@ public class BombClass : MonoBehaviour
 				
 		foreach(BeamClass beam in BeamClass.allBeams)
 		{
-			bool partOfCut=parentBeamIsCut;
-			if(parentBeamIsCut)
-			{
-				partOfCut=beam==cutedBeams[0];
-				if(!partOfCut)
-				{
-					partOfCut=beam==cutedBeams[1];
-				}
-			}
+			bool partOfCut=parentBeamIsCut && (beam==cutedBeams[0] || beam==cutedBeams[1]);
 			this.ApplyExplosion(beam.rigidbody, partOfCut);
 			// Bolt heads of the bent beam get no push.
 			if(beam!=bendedBeam)

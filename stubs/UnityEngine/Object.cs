@@ -218,7 +218,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return gameObject.GetComponent(type); }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
