@@ -59,7 +59,8 @@ public class Sound : MonoBehaviour {
 	
 	static public Sound Noise () {
 		// Random.value can be 1, so the index wraps to stay below Length.
-		return Create(Vector3.zero, GetSoundPrefab().noiseClip[(int)(Random.value*GetSoundPrefab().noiseClip.Length)%GetSoundPrefab().noiseClip.Length]);
+		AudioClip[] _clips = GetSoundPrefab().noiseClip;
+		return Create(Vector3.zero, _clips[(int)(Random.value*_clips.Length)%_clips.Length]);
 	}
 	
 	public IEnumerator Start () {
